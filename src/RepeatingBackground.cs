@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves a cloud back to the right at a random height once it has scrolled past the left edge.
+/// </summary>
+public class RepeatingBackground : MonoBehaviour
+{
+    // bounds of the play area
+    public static float ScreenWidth = 22;
+    public static float ScreenHeight = 12;
+
+    float CloudHorizontalLength;
+
+    void Start()
+    {
+        CloudHorizontalLength = 10;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Cloud is off screen only once past -(22 + 10) = -32.
+        if (transform.position.x < -(ScreenWidth + CloudHorizontalLength))
+        {
+            RepositionCloud();
+        }
+    }
+
+    float GetCloudHeight() {
+
+        System.Random magnitude = new System.Random();
+        float diff = 2.0f * ScreenHeight;
+        float difference = (float)magnitude.NextDouble();
+        float num = difference * diff;
+        // Height falls in [-12, 12).
+        return num - ScreenHeight;
+    }
+
+    void RepositionCloud() {
+
+        Vector3 groundOffSet = new Vector3(ScreenWidth + CloudHorizontalLength, GetCloudHeight(), 
+            transform.position.z);
+        transform.position =  groundOffSet;
+    }
+
+
+}
