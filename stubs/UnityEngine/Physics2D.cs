@@ -43,6 +43,7 @@ namespace UnityEngine
         {
             var bodies = Object.FindObjectsOfType<Rigidbody2D>();
             var colliders = Object.FindObjectsOfType<Collider2D>();
+            var effectors = Object.FindObjectsOfType<AreaEffector2D>();
             foreach (var body in bodies)
             {
                 if (!body.isKinematic)
@@ -50,7 +51,7 @@ namespace UnityEngine
                     body.velocity.x += gravity.x * body.gravityScale * dt;
                     body.velocity.y += gravity.y * body.gravityScale * dt;
                     var own = body.GetComponent<Collider2D>();
-                    foreach (var effector in Object.FindObjectsOfType<AreaEffector2D>())
+                    foreach (var effector in effectors)
                     {
                         var area = effector.GetComponent<Collider2D>();
                         if (own == null || area == null || !own.Overlaps(area)) continue;
