@@ -41,10 +41,9 @@ public class RotateOnCollision : MonoBehaviour
         float currentRotation = 0;
 
         // keep the rotation within one full turn
-        if (rb2d.rotation >= 360)
+        if (rb2d.rotation >= 360 || rb2d.rotation < 0)
         {
-            // Wrap only checks the upper bound, so a negative rotationSpeed is never wrapped.
-            rb2d.rotation = 0;
+            rb2d.rotation = (rb2d.rotation % 360 + 360) % 360;
         }
 
         // step through the rotation states
@@ -65,15 +64,15 @@ public class RotateOnCollision : MonoBehaviour
                 state = state_t.rotate;
                 break;
             case state_t.rotate:
-                // Stop window is plus or minus one degree, so fast spins may pass it within one
-                // frame.
-                if ((rb2d.rotation >= 269 && rb2d.rotation <= 271) && !direction)
+                // Stop window is at least one frame's turn either side, so fast spins cannot pass it.
+                float window = System.Math.Max(1, System.Math.Abs(rotationSpeed) * Time.deltaTime);
+                if ((rb2d.rotation >= 270 - window && rb2d.rotation <= 270 + window) && !direction)
                 {
                     state = state_t.stop;
                     // direction toggles so the next stop target is the other side.
                     direction = !direction;
                 }
-                else if ((rb2d.rotation >= 89 && rb2d.rotation <= 91) && direction) {
+                else if ((rb2d.rotation >= 90 - window && rb2d.rotation <= 90 + window) && direction) {
                     state = state_t.stop;
                     direction = !direction;
                 }

@@ -286,5 +286,12 @@ public class GameTests : IDisposable
         Assert.InRange(Body("Barrel1").rotation, 269, 273);
         Assert.Equal(0, Body("Barrel1").angularVelocity);
         Assert.Equal(90, Body("Barrel2").rotation);
+
+        // A fast turn, either way, still stops within its first half turn.
+        GameScene.Load("flip");
+        GameObject.Find("Barrel1").GetComponent<RotateOnCollision>().rotationSpeed = -500;
+        Run(120);
+        Assert.InRange(Body("Barrel1").rotation, 255, 285);
+        Assert.Equal(0, Body("Barrel1").angularVelocity);
     }
 }
