@@ -22,7 +22,7 @@ public class ShowAd : MonoBehaviour
     IEnumerator ShowBannerWhenReady()
     {
         // Polls every half second until the banner is ready, with no time limit.
-        while (!Advertisement.IsReady("banner"))
+        while (!Advertisement.IsReady(bannerPlacement))
         {
             yield return new WaitForSeconds(0.5f);
         }
