@@ -26,9 +26,11 @@ public class RepeatingBackground : MonoBehaviour
         }
     }
 
+    // one generator for all clouds, so clouds wrapping in the same frame get different heights
+    static System.Random magnitude = new System.Random();
+
     float GetCloudHeight() {
 
-        System.Random magnitude = new System.Random();
         float diff = 2.0f * ScreenHeight;
         float difference = (float)magnitude.NextDouble();
         float num = difference * diff;
