@@ -287,7 +287,7 @@ public class GameTests : IDisposable
         Assert.Equal(0, Body("Barrel1").angularVelocity);
         Assert.Equal(90, Body("Barrel2").rotation);
 
-        // A fast turn, either way, still stops within its first half turn.
+        // A fast clockwise turn (negative speed) still stops within its first half turn.
         GameScene.Load("flip");
         GameObject.Find("Barrel1").GetComponent<RotateOnCollision>().rotationSpeed = -500;
         Run(120);
