@@ -13,7 +13,7 @@ public class GameControl : MonoBehaviour
     /// <summary>
     /// Static so the sound setting survives the scene reload done by ResetScene.
     /// </summary>
-    public static bool GameControl_ExplosionMuted;
+    public static bool ExplosionMuted;
     public static GameControl instance = null;
     public GameObject GameOverText;
     public bool GameOver = false;
@@ -74,7 +74,7 @@ public class GameControl : MonoBehaviour
             SoundButton.onClick.AddListener(toggleSound);
 
             // if sounds muted set menu text
-            if(GameControl_ExplosionMuted)
+            if(ExplosionMuted)
             {
                 // The static mute flag outlives the reload, so the label is rebuilt from it rather
                 // than left at its scene default.
@@ -95,9 +95,9 @@ public class GameControl : MonoBehaviour
         Text buttonText = SoundButton.GetComponentInChildren<Text>();
 
         // invert value of game script var
-        GameControl_ExplosionMuted = !GameControl_ExplosionMuted;
+        ExplosionMuted = !ExplosionMuted;
 
-        if (GameControl_ExplosionMuted)
+        if (ExplosionMuted)
         {
             buttonText.text = "Sound (Off)";
         }

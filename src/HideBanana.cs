@@ -95,7 +95,7 @@ public class HideBanana: MonoBehaviour
             LaunchBanana.Banana_Rotation = (int)GetAngularMagnitude();
 
             // if the sound was not set to muted on the game over
-            if (!GameControl.GameControl_ExplosionMuted)
+            if (!GameControl.ExplosionMuted)
             {
                 audioSource.PlayOneShot(shootSound, audioVolume);
             }

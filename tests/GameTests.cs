@@ -17,7 +17,7 @@ public class GameTests : IDisposable
     public GameTests()
     {
         PlayerPrefs.path = Path.GetTempFileName();
-        GameControl.GameControl_ExplosionMuted = false;
+        GameControl.ExplosionMuted = false;
         Console.SetOut(output);
         GameScene.Load();
         Run(1);
