@@ -68,10 +68,10 @@ public class MasterBarrelController : MonoBehaviour
     public void GenerateNew() {
         // pick a random position on the y axis to start the barrel
         rb2d.transform.position = new Vector3(rb2d.transform.position.x, 
-            (UnityEngine.Random.value - (float)0.5) * (normalized_y2 - normalized_y1), rb2d.transform.position.z);
+            (UnityEngine.Random.value - 0.5f) * (normalized_y2 - normalized_y1), rb2d.transform.position.z);
 
         // move the barrel a random amount depending on slideVariation var
-        slideVariationRandom = slideVariation * ((UnityEngine.Random.value - (float)0.5));
+        slideVariationRandom = slideVariation * ((UnityEngine.Random.value - 0.5f));
 
         // for the first 15 points the barrel only slides or rotates,
         // with the chance of rotating growing by 22% every 5 points
@@ -80,7 +80,7 @@ public class MasterBarrelController : MonoBehaviour
         
             float random = UnityEngine.Random.value;
             // E.g. score 10 gives 10/5 * 2/9 = 0.44 chance to rotate; score 0 always slides.
-            float check = ((float)GameControl.instance.Score / 5) *  ((float)2/9);
+            float check = ((float)GameControl.instance.Score / 5) *  (2f / 9);
             
             if (random < check)
             {                 
@@ -100,9 +100,9 @@ public class MasterBarrelController : MonoBehaviour
             float random = UnityEngine.Random.value;
             // E.g. score 24 gives 9/5 * 1/9 = 0.2, so random at or below 0.2 both rotates and
             // slides.
-            float check = ((float)(GameControl.instance.Score-15) / 5) * ((float)1 / 9);
+            float check = ((float)(GameControl.instance.Score-15) / 5) * (1f / 9);
 
-            if (random > ((float)2 / 3))
+            if (random > (2f / 3))
             {
                 Rotate = false;
                 Slide = true;
@@ -123,12 +123,12 @@ public class MasterBarrelController : MonoBehaviour
         {
             float random = UnityEngine.Random.value;
 
-            if (random < ((float)1 / 3))
+            if (random < (1f / 3))
             {
                 Rotate = false;
                 Slide = true;
             }
-            else if (random < ((float)2 / 3))
+            else if (random < (2f / 3))
             {
                 Rotate = true;
                 Slide = false;
@@ -152,7 +152,7 @@ public class MasterBarrelController : MonoBehaviour
             // rotate barrel based on variation in rotation speed
             rb2d.angularDrag = 0;
             // Spin is 240 plus or minus up to 90 degrees per second.
-            rb2d.angularVelocity = rotationSpeed + rotationVariation * ((UnityEngine.Random.value - (float)0.5));
+            rb2d.angularVelocity = rotationSpeed + rotationVariation * ((UnityEngine.Random.value - 0.5f));
             RotateState = true;
         }
         
