@@ -67,11 +67,8 @@ public class HideBanana: MonoBehaviour
         // Unseeded System.Random seeds from the clock, so instances made close together may give
         // the same value.
         System.Random magnitude = new System.Random();
-        float diff = 2.0f * AngularVelocityMagnitude;
-        float difference = (float)magnitude.NextDouble();
         // E.g. NextDouble 0.25 gives 0.25 * 1440 - 720 = -360.
-        float num = difference * diff;
-        return num - AngularVelocityMagnitude;
+        return (float)magnitude.NextDouble() * (2.0f * AngularVelocityMagnitude) - AngularVelocityMagnitude;
     }
 
     void Update() {

@@ -31,11 +31,8 @@ public class RepeatingBackground : MonoBehaviour
 
     float GetCloudHeight() {
 
-        float diff = 2.0f * ScreenHeight;
-        float difference = (float)magnitude.NextDouble();
-        float num = difference * diff;
         // Height falls in [-12, 12).
-        return num - ScreenHeight;
+        return (float)magnitude.NextDouble() * (2.0f * ScreenHeight) - ScreenHeight;
     }
 
     void RepositionCloud() {
