@@ -38,8 +38,6 @@ public class RotateOnCollision : MonoBehaviour
     void Update()
     {
        
-        float currentRotation = 0;
-
         // keep the rotation within one full turn
         if (rb2d.rotation >= 360 || rb2d.rotation < 0)
         {
@@ -54,8 +52,6 @@ public class RotateOnCollision : MonoBehaviour
                 {
                     state = state_t.startRotate;
                     needsRotate = false;
-                    currentRotation = rb2d.rotation;
-
                 }
                 break;
             case state_t.startRotate:
